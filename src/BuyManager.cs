@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BuyManager : MonoBehaviour {
+
+    public void buyNoLife()
+    {
+        IAPManager.Instance.BuyNonConsumable();
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using com.shephertz.app42.paas.sdk.csharp;
+using com.shephertz.app42.paas.sdk.csharp.event1;
+using com.shephertz.app42.paas.sdk.csharp.user;
+using com.shephertz.app42.paas.sdk.csharp.storage;
+using com.shephertz.app42.paas.sdk.csharp.game;
+
+public class GetOldScore : App42CallBack {
+
+	/// <summary>
+	/// Adds up every score returned for the user and stores the total as the old score; an empty
+	/// list gives 0.
+	/// </summary>
+	public void OnSuccess(object response) {
+		double newScore = 0;
+		Game _game = (Game)response;
+
+		List<Game.Score> scoreList = _game.GetScoreList().ToList();
+
+		foreach(Game.Score _s in scoreList) {
+			newScore += _s.value;
+		}
+		Debug.Log(newScore);
+		GameObject.FindGameObjectWithTag ("BackendManager").GetComponent<BackendManager>().oldScore = newScore;
+	}
+
+	/// <summary>
+	/// Failures are only logged, so oldScore stays unchanged.
+	/// </summary>
+	public void OnException(Exception e) {
+		App42Log.Console("Exception : " + e);
+	}
+}
