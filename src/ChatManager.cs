@@ -179,7 +179,6 @@ public class ChatManager : Photon.MonoBehaviour
     void addChatBubbleToList(GameObject chatBubble)
     {
         Debug.Log(ChatBubbleList.Count);
-        StartCoroutine("deleteBubble");
         if (ChatBubbleList.Count == 0)
         {
 

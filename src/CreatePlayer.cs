@@ -101,6 +101,7 @@ public class CreatePlayer : Photon.MonoBehaviour
         nameplayer = GameObject.FindGameObjectWithTag("facebookManager").GetComponent<FBscript>().PlayerName;
         // Instantiated over the network so every client gets a copy owned by this player.
         GameObject GO = PhotonNetwork.Instantiate("Players", pos.position, Quaternion.identity, 0);
+        GO.name = "Moi";
 
         BtnPlay.SetActive(false);
         BtnQuit.SetActive(false);
@@ -145,6 +146,7 @@ public class CreatePlayer : Photon.MonoBehaviour
             currentPlayerName = PlayerPrefs.GetString("_playerName");
 
         }
+        GO.GetComponent<DrawLinePlayer>().pseudo = currentPlayerName;
 
         //The player network will be the drawer is his color is red
         if (PhotonNetwork.player.GetTeam() == PunTeams.Team.red)

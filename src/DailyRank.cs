@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using com.shephertz.app42.paas.sdk.csharp;
-using com.shephertz.app42.paas.sdk.csharp.userProfile;
 using com.shephertz.app42.paas.sdk.csharp.storage;
 using System.Collections.Generic;
-using com.shephertz.app42.paas.sdk.csharp.upload;
 using com.shephertz.app42.paas.sdk.csharp.game;
 using System;
 

@@ -4,7 +4,6 @@ using System.Net;
 using UnityEngine;
 using Facebook.Unity;
 using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 
 /// <summary>

@@ -5,14 +5,11 @@ using System.Collections.Generic;
 using Photon;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using SimpleJSON;
 using UnityEngine.UI;
-using com.shephertz.app42.paas.sdk.csharp.Upload;
 using com.shephertz.app42.paas.sdk.csharp;
 using com.shephertz.app42.paas.sdk.csharp.user;
 using com.shephertz.app42.paas.sdk.csharp.game;
 using UnityEngine.SceneManagement;
-using AppAdvisory.CDS;
 
 public class GameManager : PunBehaviour, IPunTurnManagerCallbacks {
 	private MultiplayerManager multi;

@@ -2,11 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
-using GlobalValues;
 using com.shephertz.app42.paas.sdk.csharp.game;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
-using UnityStandardAssets.ImageEffects;
 
 public class MultiplayerManager : Photon.MonoBehaviour
 {

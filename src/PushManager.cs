@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using GlobalValues;
 using com.shephertz.app42.paas.sdk.csharp.game;
 using com.shephertz.app42.paas.sdk.csharp;
 

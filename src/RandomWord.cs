@@ -158,6 +158,7 @@ public class RandomWord : MonoBehaviour {
     [PunRPC]
     public void WordSyncRPC(string _word)
     {
+        NumberOfHint = 0;
         setWordHide(_word);
     }
 
