@@ -1,9 +1,11 @@
 using System;
+using System.Linq;
 using System.Net;
 using com.shephertz.app42.paas.sdk.csharp;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
@@ -100,5 +102,60 @@ public static class Host
         foreach (PhotonPlayer p in others) PhotonServer.Instantiate(p, "Players");
         Engine.Step();
         return others;
+    }
+
+    public static void Stroke(DrawLinePlayer pen, float x, float y, int points)
+    {
+        pen.OnPointerDown(new PointerEventData(new Vector2(x, y)));
+        for (int i = 0; i < points; i++) pen.OnDrag(new PointerEventData(new Vector2(x + 20 * i, y + 10 * i)));
+        pen.OnPointerUp(new PointerEventData(new Vector2(x, y)));
+    }
+
+    /// <summary>Another drawer's stroke, as its RPCs arrive.</summary>
+    public static void RemoteStroke(GameObject drawer, int points)
+    {
+        Rpc(drawer, "CmdOnPointer");
+        for (int i = 0; i < points; i++) Rpc(drawer, "CmdOnDrag", new Vector3(i, i / 2f, 0));
+        Rpc(drawer, "CPointer", 1, 0.1f, 0.1f, 123f + points);
+    }
+
+    /// <summary>A guesser finds the word: what its client sends.</summary>
+    public static void GuessRight(PhotonPlayer player, string answer, int order)
+    {
+        int score = int.Parse(player.customProperties[player.name].ToString()) + 10 - order - Script<RandomWord>("GameManager").NumberOfHint;
+        player.SetCustomProperties(new Hashtable() { { player.name, score.ToString() } });
+        Rpc("ChatManager", "WinPlayerCounterRPC");
+        Rpc("GameManager", "setWinGameTimeRPC");
+        Rpc("SoundEffect", "PlayerWinSound");
+        Rpc("ChatManager", "SendMessage", string.Concat(answer.Select(c => "* ")), player.name, player.customProperties["avatarPath"]);
+    }
+
+    /// <summary>Another player's turn starts: what its client sends when nextPlayerRPC picks it.</summary>
+    public static void RemoteTurn(PhotonPlayer drawer, GameObject drawerObject, string drawerWord)
+    {
+        RunUntil(() => Script<GameManager>("GameManager").currentPlayerID == drawer.ID, 10f);
+        drawer.SetTeam(PunTeams.Team.red);
+        drawer.SetCustomProperties(new Hashtable() { { "isDrawer", "true" }, { "Word", drawerWord } });
+        Rpc("GameManager", "WordSyncRPC", drawerWord);
+        Script<PunTurnManager>("GameManager").BeginTurn();
+        Rpc("GameManager", "setDrawerNameRPC", drawer.name, drawer.customProperties["avatarPath"]);
+        Rpc(drawerObject, "CPointer", 1, 0.1f, 0.1f, 7f);
+        Engine.Run(5f);
+    }
+
+    /// <summary>A drawer's client at its turn's end: its points for the finders, then the score timer.</summary>
+    public static void RemoteDrawerScores(PhotonPlayer drawer)
+    {
+        int winners = Script<ChatManager>("ChatManager").NumberOfWinners;
+        int score = int.Parse(drawer.customProperties[drawer.name].ToString());
+        for (int i = 0; i < winners; i++) score += 10 - i - Script<RandomWord>("GameManager").NumberOfHint;
+        drawer.SetCustomProperties(new Hashtable() { { drawer.name, score.ToString() } });
+        Rpc("GameManager", "scoreTimerRPC");
+    }
+
+    /// <summary>The player object that the given player owns on this client.</summary>
+    public static GameObject ObjectOf(PhotonPlayer player)
+    {
+        return Engine.Behaviours().OfType<PhotonView>().First(v => v.ownerId == player.ID).gameObject;
     }
 }

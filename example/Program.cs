@@ -67,10 +67,10 @@ public static class Program
         Say("Turn 1: " + PhotonNetwork.player.name + " draws");
         Say("  word '" + Host.Text(word.PlayerRandomWord) + "', mask " + Host.Text(word.PlayerHideWord) + " " + Host.Text(word.hideRandomWordLength) + ", time " + Host.Text(game.txtTimePlayer));
         DrawLinePlayer pen = GameObject.Find("Moi").GetComponent<DrawLinePlayer>();
-        Stroke(pen, 700, 400, 5);
+        Host.Stroke(pen, 700, 400, 5);
         pen.changecolor(2);
         Say("  colour changed: the pen is " + pen.line.material.name);
-        Stroke(pen, 900, 600, 4);
+        Host.Stroke(pen, 900, 600, 4);
         PrintLines();
         pen.lasterror();
         Say("  last error removed the last stroke");
@@ -79,7 +79,7 @@ public static class Program
         Say("  hint: " + Host.Text(word.PlayerHideWord) + " (hints " + word.NumberOfHint + ")");
         Engine.Run(10f);
         string word1 = word.Word;
-        GuessRight(ali, word1, 0);
+        Host.GuessRight(ali, word1, 0);
         Host.Rpc("ChatManager", "SendMessage", "kedi", "Zeynep", Scenes.Avatars[2]);
         Engine.PressKey(KeyCode.Return);
         Engine.Step();
@@ -91,9 +91,9 @@ public static class Program
         EndTurn(null);
 
         Say("Turn 2: Ali draws");
-        RemoteTurn(ali, aliObject, "house");
+        Host.RemoteTurn(ali, aliObject, "house");
         Say("  guessers see " + Host.Text(word.hideRandomWord) + " " + Host.Text(word.hideRandomWordLength) + ", drawer " + Host.Text(GameObject.FindGameObjectWithTag("topbarPlayerName")));
-        RemoteStroke(aliObject, 3);
+        Host.RemoteStroke(aliObject, 3);
         PrintLines();
         Host.Type("");
         Host.Type("sex");
@@ -109,7 +109,7 @@ public static class Program
         Host.Rpc(aliObject, "CmdPointerAllObjects", ali.ID, 1, 0.1f, 0.1f);
 
         Say("Turn 3: Zeynep draws");
-        RemoteTurn(zeynep, zeynepObject, "tree");
+        Host.RemoteTurn(zeynep, zeynepObject, "tree");
         game.btnCautionMethod();
         Host.Rpc("GameManager", "cautionCounterRpc");
         Say("  skip votes " + game.numberOfCaution + " of " + PhotonNetwork.room.playerCount + " players, sounds " + Sounds());
@@ -144,21 +144,6 @@ public static class Program
         return string.Join("\n", text.TrimEnd('\n').Split('\n').Select(l => "     " + l));
     }
 
-    static void Stroke(DrawLinePlayer pen, float x, float y, int points)
-    {
-        pen.OnPointerDown(new PointerEventData(new Vector2(x, y)));
-        for (int i = 0; i < points; i++) pen.OnDrag(new PointerEventData(new Vector2(x + 20 * i, y + 10 * i)));
-        pen.OnPointerUp(new PointerEventData(new Vector2(x, y)));
-    }
-
-    /// <summary>Another drawer's stroke, as its RPCs arrive.</summary>
-    static void RemoteStroke(GameObject drawer, int points)
-    {
-        Host.Rpc(drawer, "CmdOnPointer");
-        for (int i = 0; i < points; i++) Host.Rpc(drawer, "CmdOnDrag", new Vector3(i, i / 2f, 0));
-        Host.Rpc(drawer, "CPointer", 1, 0.1f, 0.1f, 123f + points);
-    }
-
     static void PrintLines()
     {
         GameObject[] lines = GameObject.FindGameObjectsWithTag("Line");
@@ -180,43 +165,12 @@ public static class Program
         return string.Join(", ", Engine.Find("SoundEffect").GetComponent<AudioSource>().played.Select(c => c.name));
     }
 
-    /// <summary>A guesser finds the word: what its client sends.</summary>
-    static void GuessRight(PhotonPlayer player, string answer, int order)
-    {
-        int score = int.Parse(player.customProperties[player.name].ToString()) + 10 - order - word.NumberOfHint;
-        player.SetCustomProperties(new Hashtable() { { player.name, score.ToString() } });
-        Host.Rpc("ChatManager", "WinPlayerCounterRPC");
-        Host.Rpc("GameManager", "setWinGameTimeRPC");
-        Host.Rpc("SoundEffect", "PlayerWinSound");
-        Host.Rpc("ChatManager", "SendMessage", string.Concat(answer.Select(c => "* ")), player.name, player.customProperties["avatarPath"]);
-    }
-
-    /// <summary>Another player's turn starts: what its client sends when nextPlayerRPC picks it.</summary>
-    static void RemoteTurn(PhotonPlayer drawer, GameObject drawerObject, string drawerWord)
-    {
-        Host.RunUntil(() => game.currentPlayerID == drawer.ID, 10f);
-        drawer.SetTeam(PunTeams.Team.red);
-        drawer.SetCustomProperties(new Hashtable() { { "isDrawer", "true" }, { "Word", drawerWord } });
-        Host.Rpc("GameManager", "WordSyncRPC", drawerWord);
-        game.GetComponent<PunTurnManager>().BeginTurn();
-        Host.Rpc("GameManager", "setDrawerNameRPC", drawer.name, drawer.customProperties["avatarPath"]);
-        Host.Rpc(drawerObject, "CPointer", 1, 0.1f, 0.1f, 7f);
-        Engine.Run(5f);
-    }
-
     /// <summary>Runs to the turn's end; a remote drawer then adds its points and starts the score timer.</summary>
     static void EndTurn(PhotonPlayer remoteDrawer)
     {
         Host.RunUntil(() => game.EndTurnScore.activeSelf, 95f);
         Say("  turn over: the word was '" + game.Word.text + "', " + Host.Text(game.txtTimePlayer));
-        if (remoteDrawer != null)
-        {
-            int winners = Host.Script<ChatManager>("ChatManager").NumberOfWinners;
-            int score = int.Parse(remoteDrawer.customProperties[remoteDrawer.name].ToString());
-            for (int i = 0; i < winners; i++) score += 10 - i - word.NumberOfHint;
-            remoteDrawer.SetCustomProperties(new Hashtable() { { remoteDrawer.name, score.ToString() } });
-            Host.Rpc("GameManager", "scoreTimerRPC");
-        }
+        if (remoteDrawer != null) Host.RemoteDrawerScores(remoteDrawer);
         Engine.Run(1.5f);
         Say("  scores:\n" + Indent(game.EndTurnScore.GetComponentInChildren<Text>().text));
     }
