@@ -68,7 +68,7 @@ public class LifeManager : Photon.MonoBehaviour {
                     setLifeCountImages();
                 }
             }
-            if (CurrentTime > StartTime)
+            if (CurrentTime >= StartTime)
             {
 
                 if (((LifeTimer - CurrentTime) + StartTime) % 60 < 10 && ((LifeTimer - CurrentTime) + StartTime) / 60 < 10)
@@ -91,24 +91,24 @@ public class LifeManager : Photon.MonoBehaviour {
             }
             else
             {
-                if (((LifeTimer + (86400 - StartTime + CurrentTime)) % 60) < 10 && ((LifeTimer + (86400 - StartTime + CurrentTime))) / 60 < 10)
+                if (((LifeTimer - (86400 - StartTime + CurrentTime)) % 60) < 10 && ((LifeTimer - (86400 - StartTime + CurrentTime))) / 60 < 10)
                 {
-                    TimeRemaining.text = "+ 0" + ((LifeTimer + (86400 - StartTime + CurrentTime)) / 60).ToString() + " : 0" + (((LifeTimer + (86400 - StartTime + CurrentTime))) % 60).ToString();
+                    TimeRemaining.text = "+ 0" + ((LifeTimer - (86400 - StartTime + CurrentTime)) / 60).ToString() + " : 0" + (((LifeTimer - (86400 - StartTime + CurrentTime))) % 60).ToString();
 
                 }
-                else if ((((LifeTimer + (86400 - StartTime + CurrentTime))) % 60) < 10 && ((LifeTimer + (86400 - StartTime + CurrentTime))) / 60 > 9)
+                else if ((((LifeTimer - (86400 - StartTime + CurrentTime))) % 60) < 10 && ((LifeTimer - (86400 - StartTime + CurrentTime))) / 60 > 9)
                 {
-                    TimeRemaining.text = "+ " + (((LifeTimer + (86400 - StartTime + CurrentTime))) / 60).ToString() + " : 0" + (((LifeTimer + (86400 - StartTime + CurrentTime))) % 60).ToString();
+                    TimeRemaining.text = "+ " + (((LifeTimer - (86400 - StartTime + CurrentTime))) / 60).ToString() + " : 0" + (((LifeTimer - (86400 - StartTime + CurrentTime))) % 60).ToString();
 
                 }
-                else if ((((LifeTimer + (86400 - StartTime + CurrentTime))) % 60) > 9 && ((LifeTimer + (86400 - StartTime + CurrentTime))) / 60 < 10)
+                else if ((((LifeTimer - (86400 - StartTime + CurrentTime))) % 60) > 9 && ((LifeTimer - (86400 - StartTime + CurrentTime))) / 60 < 10)
                 {
-                    TimeRemaining.text = "+ 0" + (((LifeTimer + (86400 - StartTime + CurrentTime))) / 60).ToString() + " : " + (((LifeTimer + (86400 - StartTime + CurrentTime))) % 60).ToString();
+                    TimeRemaining.text = "+ 0" + (((LifeTimer - (86400 - StartTime + CurrentTime))) / 60).ToString() + " : " + (((LifeTimer - (86400 - StartTime + CurrentTime))) % 60).ToString();
 
                 }
                 else
                 {
-                    TimeRemaining.text = "+ " + (((LifeTimer + (86400 - StartTime + CurrentTime))) / 60).ToString() + " : " + (((LifeTimer + (86400 - StartTime + CurrentTime))) % 60).ToString();
+                    TimeRemaining.text = "+ " + (((LifeTimer - (86400 - StartTime + CurrentTime))) / 60).ToString() + " : " + (((LifeTimer - (86400 - StartTime + CurrentTime))) % 60).ToString();
 
                 }
             }
