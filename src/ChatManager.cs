@@ -390,6 +390,7 @@ public class ChatManager : Photon.MonoBehaviour
     [PunRPC]
     void removeChatBubblePrefabsRPC()
     {
+        StopAllCoroutines();
         foreach (GameObject chatBubble in ChatBubbleList)
         {
             Destroy(chatBubble);
