@@ -261,8 +261,8 @@ public class RandomWord : MonoBehaviour {
 			print (_hideString);
 		}
 		// This runs on every client, the drawer included, and once for each buffered call replayed
-		// on join. NumberOfHint therefore equals the number of hints sent, not only the ones seen
-		// live.
+		// on join. NumberOfHint therefore equals the number of hints sent for the current word
+		// (WordSyncRPC resets it), not only the ones seen live.
 		NumberOfHint++;
 	}
 

@@ -53,7 +53,6 @@ public class Room
 {
     public string name;
     public bool open = true;
-    public bool visible = true;
     public int maxPlayers;
     internal readonly List<PhotonPlayer> players = new List<PhotonPlayer>();
     internal PhotonPlayer master;

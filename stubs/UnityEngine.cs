@@ -278,20 +278,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            if (original is GameObject go) return (T)(Object)Cloner.Clone(go);
-            Component c = original as Component;
-            int index = c.gameObject.components.IndexOf(c);
-            return (T)(Object)Cloner.Clone(c.gameObject).components[index];
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in Engine.objects)
-            {
-                if (go.destroyed || !go.InScene || !go.activeInHierarchy) continue;
-                foreach (Component c in go.components) if (c is T t) return t;
-            }
-            return null;
+            return (T)(Object)Cloner.Clone(original as GameObject);
         }
     }
 
@@ -378,8 +365,6 @@ namespace UnityEngine
         internal bool isAsset;
         internal readonly List<Component> components = new List<Component>();
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -414,8 +399,6 @@ namespace UnityEngine
             active = value;
             if (!was && activeInHierarchy) Engine.Activated(this);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -469,17 +452,14 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
 
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public Vector3 position
         {
@@ -510,8 +490,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string name) { return Find(name); }
-
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
     public sealed class RectTransform : Transform
@@ -566,8 +544,6 @@ namespace UnityEngine
         {
             foreach (Coroutine co in Engine.coroutines) if (co.owner == this && co.methodName == methodName) co.done = true;
         }
-
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 
         public void StopAllCoroutines()
         {
@@ -624,7 +600,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Engine.Log.WriteLine(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Log("Warning: " + message); }
 
         public static void LogError(object message)
         {
@@ -645,7 +620,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float time { get { return (float)Engine.time; } }
         public static float timeScale = 1;
-        public static int frameCount { get { return Engine.frame; } }
     }
 
     public static class PlayerPrefs
@@ -656,9 +630,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { values[key] = value; }
         public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     public enum KeyCode { None, Backspace, Tab, Return, Escape, Space }
@@ -703,8 +675,8 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
-    public enum SystemLanguage { English, Turkish, Unknown }
+    public enum RuntimePlatform { OSXPlayer, IPhonePlayer, LinuxPlayer }
+    public enum SystemLanguage { English, Turkish }
 
     public static class Application
     {
@@ -760,8 +732,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
-        public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
+        public static Quaternion identity { get { return new Quaternion(); } }
     }
 
     public struct Rect
@@ -774,7 +745,6 @@ namespace UnityEngine
     {
         public float r, g, b, a;
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public Color(float r, float g, float b) : this(r, g, b, 1) { }
         public static Color white { get { return new Color(1, 1, 1, 1); } }
         public static implicit operator Color32(Color c) { return new Color32((byte)Math.Round(c.r * 255), (byte)Math.Round(c.g * 255), (byte)Math.Round(c.b * 255), (byte)Math.Round(c.a * 255)); }
         public override string ToString() { return ((Color32)this).ToString(); }
@@ -823,10 +793,8 @@ namespace UnityEngine
     /// <summary>Plays nothing: keeps the clips played, in order.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public List<AudioClip> played = new List<AudioClip>();
         public void PlayOneShot(AudioClip clip) { played.Add(clip); Debug.Log("[audio stand-in] plays " + (clip ? clip.name : "nothing")); }
-        public void Play() { PlayOneShot(clip); }
     }
 
     /// <summary>An orthographic camera 10 world units high on each side of the screen's middle.</summary>

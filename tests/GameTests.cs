@@ -237,10 +237,12 @@ public class GameTests : TestBase
     }
 
     // J12 + J17: when everyone has drawn the end panel shows the final ranking, highest first; OK leaves.
+    // A hint counts only in its own turn.
     [Fact]
     public void GameEndShowsRanking()
     {
         PhotonPlayer[] others = Start();
+        Words.btnHintClick();
         Host.GuessRight(others[1], Words.Word, 0);
         EndTurn(null);
         Host.RemoteTurn(others[0], Host.ObjectOf(others[0]), "house");
@@ -251,7 +253,7 @@ public class GameTests : TestBase
         Assert.True(Host.RunUntil(() => Game.endGameBool, 3f));
         Engine.Run(1f);
         Assert.True(Game.endGamePanel.activeSelf);
-        Assert.Equal(new[] { "1. Isil 20", "2. Ali 10", "3. Zeynep 10", "", "", "" }, Game.endGameRank.Select(Host.Text));
+        Assert.Equal(new[] { "1. Isil 19", "2. Ali 10", "3. Zeynep 9", "", "", "" }, Game.endGameRank.Select(Host.Text));
         Game.btnEndGameOkay();
         Engine.Step();
         Assert.True(Engine.Find("Play").activeSelf);
