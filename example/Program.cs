@@ -179,7 +179,8 @@ public static class Program
     {
         BackendManager backend = Host.Script<BackendManager>("BackendManager");
         LifeManager lives = Host.Script<LifeManager>("BackendManager");
-        Say("  lives " + lives.LifeCount + " " + lives.TimeRemaining.text + ", credit bar shown " + GameObject.FindGameObjectWithTag("CreditBar"));
+        Say("  lives " + lives.LifeCount + (lives.TimeRemaining.text == string.Empty ? string.Empty : " (next " + lives.TimeRemaining.text + ")")
+            + ", credit bar shown " + (GameObject.FindGameObjectWithTag("CreditBar") != null));
         backend.getRankList();
         PrintRanks("all time", backend);
         backend.getMonthlyRankList();
