@@ -3,9 +3,7 @@ using System.IO;
 using System.Linq;
 using Facebook.Unity;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 /// <summary>
 /// The start: does the engine's part and plays one whole game. The person signs in with Facebook
