@@ -127,7 +127,6 @@ public static class Scenes
         LifeManager lives = backendObject.AddComponent<LifeManager>();
         GameObject creditBar = Make("CreditBar", menu, "CreditBar");
         GameObject[] credits = Rows("credit", 5, creditBar).ToArray();
-        foreach (GameObject credit in credits) credit.GetComponent<Image>().color = new Color32(255, 255, 255, 32);
         lives.credit1 = credits[0];
         lives.credit2 = credits[1];
         lives.credit3 = credits[2];

@@ -210,13 +210,13 @@ public class BackendManager : MonoBehaviour
             {
                 thisMonth = 12;
                 thisYear = thisYear - 1;
-                thisDay = DateTime.DaysInMonth(thisYear, thisMonth);
+                thisDay = DateTime.DaysInMonth(thisYear, thisMonth) + 1;
                      
             }
             else
             {
                 thisMonth = thisMonth - 1;
-                thisDay = DateTime.DaysInMonth(thisYear, thisMonth);
+                thisDay = DateTime.DaysInMonth(thisYear, thisMonth) + 1;
                 
             }
 
@@ -283,9 +283,10 @@ public class BackendManager : MonoBehaviour
                 {
                     GlobalNameList[rankIndex].GetComponent<Text>().text = pair.Key;
 
-                    if (pair.Key == PlayerName + PlayerID)
+                    if (pair.Key == PlayerName + "*" + PlayerID)
                     {
                         GlobalRankList[rankIndex].GetComponent<Image>().color = new Color32(130, 247, 138, 255);
+                        showMyRank = false;
                     }
                     else
                     {

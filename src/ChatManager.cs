@@ -82,7 +82,7 @@ public class ChatManager : Photon.MonoBehaviour
 
 
                 Debug.Log(tempPart + "     " + word);
-                if (word.Equals(tempPart))
+                if (word.Equals(tempPart) && !isTrueAnswer)
                 {
 
                     NumberOfHint = GameObject.FindGameObjectWithTag("GameManager").GetComponent<RandomWord>().NumberOfHint;

@@ -227,7 +227,8 @@ public class DrawLine : Photon.MonoBehaviour, IPointerDownHandler, IDragHandler,
     {
 
         // Removes the entry before the last, i.e. the last finished stroke, keeping the current
-        // empty line; needs at least two entries.
+        // empty line; with no finished stroke there is nothing to remove.
+        if (objects.Count < 2) return;
         float NbrID = objects[objects.Count - 2].Last.GetComponent<idLine>().nbrlineID;
         objects.RemoveAt(objects.Count - 2);
 

@@ -188,8 +188,9 @@ public class FBscript : Photon.MonoBehaviour
         {
             Debug.Log("FB is not logged in");
             // A cancelled login without an error also brings the button back.
-            GameObject.FindGameObjectWithTag("FacebookLogButton").SetActive(true);
+            btnFaceLogin.SetActive(true);
             animLoading.SetActive(false);
+            bgLoading.SetActive(false);
         }
     }
 

@@ -496,7 +496,8 @@ public class GameManager : PunBehaviour, IPunTurnManagerCallbacks {
 	}
 
 	public void endGame() {
-		photonView.RPC ("endGameRPC", PhotonTargets.AllBufferedViaServer, new object[0]);
+		// Only the master sends the stop and end-game RPCs, so they reach every client once.
+		photonView.RPC ("endGameRPC", PhotonTargets.MasterClient, new object[0]);
 	}
 
 

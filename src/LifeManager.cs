@@ -47,7 +47,7 @@ public class LifeManager : Photon.MonoBehaviour {
     {
         if (LifeCount < 5)
         {
-            CurrentTime = DateTime.Now.Hour * 60 * 60 + DateTime.Now.Minute * 60 + DateTime.Now.Second;
+            CurrentTime = (int)(DateTime.Now - new DateTime(2000, 1, 1)).TotalSeconds;
             if (CurrentTime < StartTime)
             {
                 if ((86400 - StartTime + CurrentTime) > LifeTimer)
@@ -133,7 +133,7 @@ public class LifeManager : Photon.MonoBehaviour {
             setLifeCountImages();
             if (LifeCount == 4)
             {
-                StartTime = DateTime.Now.Hour * 60 * 60 + DateTime.Now.Minute * 60 + DateTime.Now.Second;
+                StartTime = (int)(DateTime.Now - new DateTime(2000, 1, 1)).TotalSeconds;
                 PlayerPrefs.SetInt("StartTime", StartTime);
             }
         }
@@ -146,9 +146,9 @@ public class LifeManager : Photon.MonoBehaviour {
                 return;
             }
             
-       for (int i = 0; i < LifeCount; i++)
+       for (int i = 0; i < creditList.Count; i++)
           {
-              creditList[i].GetComponent<Image>().color = life;
+              creditList[i].GetComponent<Image>().color = i < LifeCount ? life : nolife;
 
 
           }

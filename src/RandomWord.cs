@@ -101,7 +101,7 @@ public class RandomWord : MonoBehaviour {
     public void GetRandomWord()
 	{
 		if (GameObject.Find ("Moi").GetComponentInChildren<DrawLine> ().isDrawer) {
-			Word = wordList [Random.Range (0, wordList.Count - 1)];
+			Word = wordList [Random.Range (0, wordList.Count)];
             // The RPC is sent before the local text and property updates. The buffered RPC and the
             // "Word" property both carry the new word, for live and late-joining clients.
             WordSync(Word);

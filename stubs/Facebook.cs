@@ -1,5 +1,6 @@
 // Stand-in for the Facebook sign-in SDK: no network; the host names the person who signs in
-// (FB.SetUser), and the profile request answers with that person's first name and id.
+// (FB.SetUser) or makes the person cancel (FB.CancelNextLogin), and the profile request answers
+// with that person's first name and id.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -50,6 +51,7 @@ namespace Facebook.Unity
         private static bool hasUser;
         private static string userFirstName;
         private static string userId;
+        private static bool cancelNextLogin;
 
         public static bool IsLoggedIn { get; private set; }
 
@@ -62,9 +64,16 @@ namespace Facebook.Unity
             IsLoggedIn = alreadyLoggedIn;
         }
 
+        // Host hook: the person closes the next sign-in dialog without signing in.
+        public static void CancelNextLogin()
+        {
+            cancelNextLogin = true;
+        }
+
         // Host hook: no user, logged out.
         public static void Reset()
         {
+            cancelNextLogin = false;
             hasUser = false;
             userFirstName = null;
             userId = null;
@@ -78,6 +87,12 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
+            if (cancelNextLogin)
+            {
+                cancelNextLogin = false;
+                callback(new StandInResult(null, new Dictionary<string, object>()));
+                return;
+            }
             if (!hasUser)
             {
                 callback(new StandInResult("No user to sign in (stand-in has no user set).", new Dictionary<string, object>()));

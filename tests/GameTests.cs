@@ -260,7 +260,23 @@ public class GameTests : TestBase
         Assert.False(PhotonNetwork.inRoom);
     }
 
-    // J13: strokes become lines, colour changes the pen, last error undoes, the bin clears own lines.
+    // J12 rule: endGame goes to the master, which alone ends the game for all; another client's
+    // call ends nothing by itself.
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void EndGameGoesThroughTheMaster(bool master)
+    {
+        if (master) Start();
+        else JoinOthersRoom();
+        Game.endGame();
+        Engine.Run(2f);
+        Assert.Equal(master, Game.EndTurnScore.activeSelf);
+        Assert.Equal(master, Game.endGameBool);
+    }
+
+    // J13: strokes become lines, colour changes the pen, last error undoes, the bin clears own
+    // lines (and last error then has nothing to undo).
     [Fact]
     public void DrawingStrokesColourUndoAndBin()
     {
@@ -276,6 +292,7 @@ public class GameTests : TestBase
         pen.lasterror();
         Assert.Equal(new[] { "5 black 1", "3 black 2" }, Lines());
         Host.Script<SendBin>("Bin").Envoi();
+        pen.lasterror();
         Assert.Equal(new[] { "3 black 2" }, Lines());
     }
 

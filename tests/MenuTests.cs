@@ -25,7 +25,7 @@ public class MenuTests : TestBase
     static LifeManager Lives() { return Host.Script<LifeManager>("BackendManager"); }
     static string Colour(GameObject go) { return ((Color32)go.GetComponent<Image>().color).ToString(); }
     static bool CreditBarShown() { return Engine.Find("CreditBar").activeSelf; }
-    static int Now() { return DateTime.Now.Hour * 3600 + DateTime.Now.Minute * 60 + DateTime.Now.Second; }
+    static int Now() { return (int)(DateTime.Now - new DateTime(2000, 1, 1)).TotalSeconds; }
 
     static void FacebookToMenu(string id = Id)
     {
@@ -164,10 +164,13 @@ public class MenuTests : TestBase
         else Assert.True(Login().btnFaceLogin.activeSelf);
     }
 
-    // J3 rule: a sign-in error brings the button back.
-    [Fact]
-    public void FacebookErrorBringsTheButtonBack()
+    // J3 rule: a sign-in error, or a sign-in cancelled without one, brings the button back.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void FacebookErrorOrCancelBringsTheButtonBack(bool cancel)
     {
+        if (cancel) FB.CancelNextLogin();
         Engine.LoadScene("Login");
         Engine.Run(2f);
         Login().btnFaceLogin.SetActive(false);
@@ -245,14 +248,16 @@ public class MenuTests : TestBase
         Host.StartGame("Ayse", "Mehmet");
 
         Assert.Equal(4, PlayerPrefs.GetInt("LifeCount"));
+        Assert.Equal(4, Lives().creditList.Count(c => Colour(c) == Lit));
         Assert.Matches(@"^\+ (30 : 00|29 : 5\d)$", Lives().TimeRemaining.text);
     }
 
-    // J6 rule: the countdown, a life back after 30 minutes, and across midnight (a start time later
-    // in the day than now was yesterday): 500 s ago counts down, a day ago gives every life back.
+    // J6 rule: the countdown, a life back after 30 minutes, every life back after two days away,
+    // and a start time later than now (the clock set back) taken as that time a day earlier.
     [Theory]
     [InlineData(-65, 3, @"^\+ 28 : 5\d$")]
     [InlineData(-1801, 4, @"^\+ 29 : 5\d$")]
+    [InlineData(-2 * 86400 - 600, 5, @"^$")]
     [InlineData(86400 - 500, 3, @"^\+ 21 : [34]\d$")]
     [InlineData(60, 5, @"^$")]
     public void LivesComeBackEveryThirtyMinutes(int startFromNow, int lives, string countdown)
