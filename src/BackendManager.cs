@@ -264,10 +264,10 @@ public class BackendManager : MonoBehaviour
                 
                 if (pair.Key.Length > 17)
                 {
-                    List<string> s = new List<string>();
-                    s.AddRange(pair.Key.Split("*"[0]));
+                    List<string> nameParts = new List<string>();
+                    nameParts.AddRange(pair.Key.Split("*"[0]));
 
-                    GlobalNameList[rankIndex].GetComponent<Text>().text = pair.Key.Substring(0, s[0].Length);
+                    GlobalNameList[rankIndex].GetComponent<Text>().text = pair.Key.Substring(0, nameParts[0].Length);
                     if (pair.Key == PlayerName + "*" + PlayerID)
                     {
                         GlobalRankList[rankIndex].GetComponent<Image>().color = new Color32(130, 247, 138, 255);
@@ -312,9 +312,9 @@ public class BackendManager : MonoBehaviour
         }
         else
         {
-            string gg = string.Empty;
-            string gg2 = string.Empty;
-            int x = 1;
+            string playerRank = string.Empty;
+            string playerScore = string.Empty;
+            int rank = 1;
             foreach (KeyValuePair<string, double> pair in sortedDictionary)
             {
 
@@ -322,17 +322,17 @@ public class BackendManager : MonoBehaviour
                 if (pair.Key == PlayerName + "*" + PlayerID)
                 {
 
-                    gg = x.ToString();
-                    gg2 = pair.Value.ToString();
-                    Debug.Log(gg + "   " + gg2);
+                    playerRank = rank.ToString();
+                    playerScore = pair.Value.ToString();
+                    Debug.Log(playerRank + "   " + playerScore);
                 }
-                x++;
+                rank++;
             }
 
-            Debug.Log(gg + "   " + gg2);
+            Debug.Log(playerRank + "   " + playerScore);
             myRankObject.SetActive(true);
-            myRank.GetComponent<Text>().text = gg;
-            myRankScore.GetComponent<Text>().text = gg2;
+            myRank.GetComponent<Text>().text = playerRank;
+            myRankScore.GetComponent<Text>().text = playerScore;
             myRankText.GetComponent<Text>().text = PlayerName;
         }
 

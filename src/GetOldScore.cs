@@ -14,16 +14,16 @@ public class GetOldScore : App42CallBack {
 	/// list gives 0.
 	/// </summary>
 	public void OnSuccess(object response) {
-		double newScore = 0;
-		Game _game = (Game)response;
+		double oldScore = 0;
+		Game game = (Game)response;
 
-		List<Game.Score> scoreList = _game.GetScoreList().ToList();
+		List<Game.Score> scoreList = game.GetScoreList().ToList();
 
-		foreach(Game.Score _s in scoreList) {
-			newScore += _s.value;
+		foreach(Game.Score score in scoreList) {
+			oldScore += score.value;
 		}
-		Debug.Log(newScore);
-		GameObject.FindGameObjectWithTag ("BackendManager").GetComponent<BackendManager>().oldScore = newScore;
+		Debug.Log(oldScore);
+		GameObject.FindGameObjectWithTag ("BackendManager").GetComponent<BackendManager>().oldScore = oldScore;
 	}
 
 	/// <summary>

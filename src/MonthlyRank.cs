@@ -11,8 +11,8 @@ public class MonthlyRank : MonoBehaviour, App42CallBack
 
     public void OnSuccess(object response)
     {
-        Game msg = (Game)response;
-        IList<Game.Score> scoreList = msg.GetScoreList();
+        Game game = (Game)response;
+        IList<Game.Score> scoreList = game.GetScoreList();
         Debug.Log(scoreList.Count);
         foreach(Game.Score score in scoreList)
         {
