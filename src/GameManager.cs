@@ -565,7 +565,7 @@ public class GameManager : PunBehaviour, IPunTurnManagerCallbacks {
 	}
 
 	[PunRPC]
-	private void nextPlayerRPC(int a) {
+	private void nextPlayerRPC(int ID) {
 		counter++;
 		MyPlayer.GetComponentInChildren<DrawLine> ().isDrawer = false;
 
@@ -583,14 +583,14 @@ public class GameManager : PunBehaviour, IPunTurnManagerCallbacks {
 		PlayerPanel.SetActive (false);
 		UserPanel.SetActive (true);
 
-		currentPlayerID = a;
-		CurrentDrawerID = a;
+		currentPlayerID = ID;
+		CurrentDrawerID = ID;
         // Skip votes and the skip button are reset for the new drawer.
         numberOfCaution = 0;
         cautionFull = false;
 		btnCaution.GetComponent<Button>().interactable = true;
 
-		if (PhotonNetwork.player.ID == a) {
+		if (PhotonNetwork.player.ID == ID) {
 			PhotonNetwork.player.SetTeam (PunTeams.Team.red);
 			GameObject.Find ("Moi").GetComponentInChildren<DrawLine> ().isDrawer = true;
 
@@ -630,8 +630,8 @@ public class GameManager : PunBehaviour, IPunTurnManagerCallbacks {
 	}
 
 
-	public void playerDisconnected(PhotonPlayer id){
-		StartCoroutine ("dcScoreBoard",id);
+	public void playerDisconnected(PhotonPlayer player){
+		StartCoroutine ("dcScoreBoard",player);
 	}
 
 	/// <summary>
@@ -639,20 +639,20 @@ public class GameManager : PunBehaviour, IPunTurnManagerCallbacks {
 	/// last in ID order (GetNext wraps to a lower ID), the game ends; otherwise the next player
 	/// draws.
 	/// </summary>
-	IEnumerator dcScoreBoard (PhotonPlayer id)
+	IEnumerator dcScoreBoard (PhotonPlayer player)
 	{
 		Debug.Log ("dcScoreBoard Calıstı");
 		yield return new WaitForSeconds (2);
 		Debug.Log (PhotonNetwork.playerList.Length);
 		if (PhotonNetwork.playerList.Length > 1) {
-			if (currentPlayerID == id.ID) {
-				if (id.ID > id.GetNext ().ID) {
+			if (currentPlayerID == player.ID) {
+				if (player.ID > player.GetNext ().ID) {
 					StartCoroutine ("dcScoreBoardEndGame");
 				} else {
-					StartCoroutine ("DcNextTurn", id);
+					StartCoroutine ("DcNextTurn", player);
 				}
 			}
-			Debug.Log (id.GetNext ().ID);
+			Debug.Log (player.GetNext ().ID);
 
 		} else {
 			Debug.Log ("Calistii");
@@ -700,13 +700,13 @@ public class GameManager : PunBehaviour, IPunTurnManagerCallbacks {
 	/// Ends the turn for a leaver and, after scores refresh, passes the turn to the player after
 	/// them.
 	/// </summary>
-	IEnumerator DcNextTurn (PhotonPlayer id){
+	IEnumerator DcNextTurn (PhotonPlayer player){
 		showTurnEnd ();
 		yield return new WaitForSeconds (1);
 		Debug.Log ("getScore");
 		gameObject.GetComponent<ScoreManager> ().getScoreList ();
 		yield return new WaitForSeconds (3);
-		nextPlayer (id.GetNext ().ID);
+		nextPlayer (player.GetNext ().ID);
 	}
 
 	public void showTurnEnd() {

@@ -55,18 +55,18 @@ public class MultiplayerManager : Photon.MonoBehaviour
         photonView.RPC("ClientAddPlayerToList", PhotonTargets.AllBufferedViaServer, playerName, PhotonNetwork.player);
     }
 
-    void OnPhotonPlayerDisconnected(PhotonPlayer id)
+    void OnPhotonPlayerDisconnected(PhotonPlayer player)
     {
         if (GameObject.FindGameObjectWithTag("SoundEffect"))
         {
             GameObject.FindGameObjectWithTag("SoundEffect").GetComponent<GA_FREE_DemoPlaySound>().PhotonView.RPC("PlayerOutSound",PhotonTargets.All);
         }
-      Debug.Log(id.ID);
+      Debug.Log(player.ID);
         if (GameObjectExtensions.GetActive(GameManager))
         {
             if (GameManager.GetComponent<GameManager>().endGameBool == false)
             {
-                GameManager.GetComponent<GameManager>().playerDisconnected(id);
+                GameManager.GetComponent<GameManager>().playerDisconnected(player);
             }
         }
         else if (btnCancel == false)
@@ -90,13 +90,13 @@ public class MultiplayerManager : Photon.MonoBehaviour
                 txtRemainingPlayer.text = "Beklenen Kullanıcı Sayısı : " + (3 - PhotonNetwork.room.playerCount);
             }
         }
-        Debug.Log(id);
-        ClientRemoveLine( id.ID);
+        Debug.Log(player);
+        ClientRemoveLine( player.ID);
         if (photonView.isMine)
         {
-            photonView.RPC("MsgSend", PhotonTargets.AllBuffered, "<color=#0000ffff>" + id.name + "</color> has Disconnected");
+            photonView.RPC("MsgSend", PhotonTargets.AllBuffered, "<color=#0000ffff>" + player.name + "</color> has Disconnected");
         }
-        photonView.RPC("ClientRemovePlayerFromList", PhotonTargets.All, id);
+        photonView.RPC("ClientRemovePlayerFromList", PhotonTargets.All, player);
     }
     IEnumerator GameStartPlayerDC()
     {
@@ -106,22 +106,22 @@ public class MultiplayerManager : Photon.MonoBehaviour
     }
 
     [PunRPC]
-    void ClientAddPlayerToList(string playerName, PhotonPlayer view)
+    void ClientAddPlayerToList(string playerName, PhotonPlayer photonPlayer)
     {
         MPPlayer newPlayer = new MPPlayer();
         newPlayer.playerName = playerName;
-        newPlayer.playerID = view;
+        newPlayer.playerID = photonPlayer;
         playersList.Add(newPlayer);
     }
 
     [PunRPC]
-    void ClientRemovePlayerFromList(PhotonPlayer view)
+    void ClientRemovePlayerFromList(PhotonPlayer photonPlayer)
     {
         MPPlayer foundPlayer = null;
 
         foreach (MPPlayer player in playersList)
         {
-            if (player.playerID == view)
+            if (player.playerID == photonPlayer)
             {
                 foundPlayer = player;
             }
