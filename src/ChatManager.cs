@@ -110,10 +110,10 @@ public class ChatManager : Photon.MonoBehaviour
 
                 }
 
-                foreach (string banned_Word in bannedWords)
+                foreach (string bannedWord in bannedWords)
                 {
 
-                    if (banned_Word.Equals(tempPart))
+                    if (bannedWord.Equals(tempPart))
                     {
                         output = "* * *";
                         Debug.Log("eslesti");

@@ -85,12 +85,12 @@ public class DrawLine : Photon.MonoBehaviour, IPointerDownHandler, IDragHandler,
     }
 
     [PunRPC]
-    public void CmdOnDrag(Vector3 mousePo)
+    public void CmdOnDrag(Vector3 point)
     {
         // Duplicate points are skipped, so a drag that stays still adds no vertex.
-        if (!pointsList.Contains(mousePo))
+        if (!pointsList.Contains(point))
         {
-            pointsList.Add(mousePo);
+            pointsList.Add(point);
             line.SetVertexCount(pointsList.Count);
             line.SetPosition(pointsList.Count-1, pointsList[pointsList.Count - 1]);
         }
@@ -154,13 +154,13 @@ public class DrawLine : Photon.MonoBehaviour, IPointerDownHandler, IDragHandler,
     {
         // Clear: removes every line drawn by idplayer, then the owner resets its list and starts a
         // new empty line.
-        GameObject[] Objects2 = GameObject.FindGameObjectsWithTag("Line");
+        GameObject[] lines = GameObject.FindGameObjectsWithTag("Line");
 
-        for (int i = 0; i < Objects2.Length; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            if (Objects2[i].GetComponent<idLine>().lineID == idplayer)
+            if (lines[i].GetComponent<idLine>().lineID == idplayer)
             {
-                Destroy(Objects2[i].gameObject);
+                Destroy(lines[i].gameObject);
             }
         }
 
@@ -193,13 +193,13 @@ public class DrawLine : Photon.MonoBehaviour, IPointerDownHandler, IDragHandler,
     [PunRPC]
     public void CmdChangeColorAndSize2(float nbrid)
     {
-        GameObject[] Objects2 = GameObject.FindGameObjectsWithTag("Line");
+        GameObject[] lines = GameObject.FindGameObjectsWithTag("Line");
 
-        for (int i = 0; i < Objects2.Length; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            if (Objects2[i].GetComponent<idLine>().nbrlineID == nbrid)
+            if (lines[i].GetComponent<idLine>().nbrlineID == nbrid)
             {
-                Destroy(Objects2[i].gameObject);
+                Destroy(lines[i].gameObject);
             }
         }
 
@@ -238,13 +238,13 @@ public class DrawLine : Photon.MonoBehaviour, IPointerDownHandler, IDragHandler,
     [PunRPC]
     public void CmdPointerLasterror2(float nbrid)
     {
-        GameObject[] Objects2 = GameObject.FindGameObjectsWithTag("Line");
+        GameObject[] lines = GameObject.FindGameObjectsWithTag("Line");
 
-        for (int i = 0; i < Objects2.Length; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            if (Objects2[i].GetComponent<idLine>().nbrlineID == nbrid)
+            if (lines[i].GetComponent<idLine>().nbrlineID == nbrid)
             {
-                Destroy(Objects2[i].gameObject);
+                Destroy(lines[i].gameObject);
             }
         }
 
