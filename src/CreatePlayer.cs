@@ -128,12 +128,11 @@ public class CreatePlayer : Photon.MonoBehaviour
                 int num = UnityEngine.Random.Range(0, 99);
 
                 PhotonNetwork.player.name += num;
-                Hashtable CustomeProperty;
 
                 // Custom properties are keyed by the player name itself, so they must be written
                 // after the suffix is added.
-                CustomeProperty = new Hashtable() { { PhotonNetwork.player.name, "0" }, { PhotonNetwork.player.name + "Avatar", currentPlayerAvatar } }; ;
-                PhotonNetwork.player.SetCustomProperties(CustomeProperty);
+                Hashtable customProperties = new Hashtable() { { PhotonNetwork.player.name, "0" }, { PhotonNetwork.player.name + "Avatar", currentPlayerAvatar } };
+                PhotonNetwork.player.SetCustomProperties(customProperties);
                 PlayerPrefs.SetString("playerName", PhotonNetwork.player.name);
                 currentPlayerName = PhotonNetwork.player.name;
                 playerfound = true;
@@ -162,9 +161,9 @@ public class CreatePlayer : Photon.MonoBehaviour
     }
 
     //function still to be used but useful if we want to implement option to if you change your name ingame
-    public void MyPlayerpseudo(string pse)
+    public void MyPlayerpseudo(string pseudo)
     {
-        nameplayer = pse;
+        nameplayer = pseudo;
     }
 
 }
