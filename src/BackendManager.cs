@@ -139,7 +139,7 @@ public class BackendManager : MonoBehaviour
     public void getOldScore()
     {
         /*look for score based on userID*/
-        scoreBoardService.GetScoresByUser(GameName, PlayerName + "*" + PlayerID, (App42CallBack)new GetOldScore());
+        scoreBoardService.GetScoresByUser(GameName, PlayerName + "*" + PlayerID, new GetOldScore());
 
         Debug.Log(oldScore);
     }

@@ -153,7 +153,7 @@ public class ChatManager : Photon.MonoBehaviour
     {
         if (GameObject.Find("Moi").GetComponent<DrawLinePlayer>().isDrawer == false)
         {
-            GameObject obj = Instantiate(ChatBubble) as GameObject;
+            GameObject obj = Instantiate(ChatBubble);
             obj.transform.FindChild("Name").GetComponent<Text>().text = _playerName;
             obj.transform.parent = Main.gameObject.transform;
             obj.GetComponent<RectTransform>().localPosition = new Vector3(-1062, -270, 90);

@@ -124,7 +124,7 @@ public class DrawLine : Photon.MonoBehaviour, IPointerDownHandler, IDragHandler,
     public void CPointer(int col, float size, float size2, float lineNbr)
     {
         // Each line stores its owner's view ID (for clear) and its random ID (for undo).
-        GameObject exitGO = Instantiate(prefExitGO) as GameObject;
+        GameObject exitGO = Instantiate(prefExitGO);
         exitGO.GetComponent<idLine>().lineID = GetComponent<PhotonView>().ownerId;
         exitGO.GetComponent<idLine>().nbrlineID = lineNbr;
         line = exitGO.GetComponent<LineRenderer>();
