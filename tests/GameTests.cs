@@ -5,7 +5,7 @@ using Xunit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 /// <summary>
-/// The game itself (jobs J11..J19): matchmaking, turns, drawing, words, guessing, votes, scores,
+/// The game itself: matchmaking, turns, drawing, words, guessing, votes, scores,
 /// the keyboard chat box and the sounds, as the person playing on this client sees them.
 /// </summary>
 public class GameTests : TestBase
@@ -76,7 +76,7 @@ public class GameTests : TestBase
         return Host.Script<CreatePlayer>("CreatePlayer").txtRemainingPlayer.text;
     }
 
-    // J11: the creator waits for 3 players, then the game shows and the creator draws first.
+    // The creator waits for 3 players, then the game shows and the creator draws first.
     [Fact]
     public void MatchmakingStartsGameAtThreePlayers()
     {
@@ -112,7 +112,7 @@ public class GameTests : TestBase
         Engine.Step();
     }
 
-    // J11 rule: joining a room where another player has the same name adds a number; not the master.
+    // Joining a room where another player has the same name adds a number; not the master.
     [Fact]
     public void ClashingNameGetsNumber()
     {
@@ -126,7 +126,7 @@ public class GameTests : TestBase
         Assert.Equal("_ _ _ _ ", Text(Words.hideRandomWord));
     }
 
-    // J12: picked by the master's nextPlayerRPC, this client draws: its panel, a word, its name, the clock.
+    // Picked by the master's nextPlayerRPC, this client draws: its panel, a word, its name, the clock.
     [Fact]
     public void PickedPlayerDraws()
     {
@@ -141,7 +141,7 @@ public class GameTests : TestBase
         Assert.Equal("90", Text(Game.txtTimePlayer));
     }
 
-    // J11 rule: the only other player leaves before the game: the search starts again.
+    // The only other player leaves before the game: the search starts again.
     [Fact]
     public void LeaverBeforeGameRestartsSearchWhenAlone()
     {
@@ -155,7 +155,7 @@ public class GameTests : TestBase
         Assert.True(PhotonNetwork.isMasterClient);
     }
 
-    // J12: a 91 s turn counts down, ends with the word and the scores, then the next player draws.
+    // A 91 s turn counts down, ends with the word and the scores, then the next player draws.
     [Fact]
     public void TurnEndsShowsWordAndScoresThenNextDraws()
     {
@@ -170,7 +170,7 @@ public class GameTests : TestBase
         Assert.Equal(others[0].ID, Game.currentPlayerID);
     }
 
-    // J12 rule: the room closes and the clock ticks in the last 15 s; pass locked in the last 5 s.
+    // The room closes and the clock ticks in the last 15 s; pass locked in the last 5 s.
     [Theory]
     [InlineData(30f, false, true)]
     [InlineData(80f, true, true)]
@@ -184,7 +184,7 @@ public class GameTests : TestBase
         Assert.Equal(canPass, Game.btnPass.GetComponent<Button>().interactable);
     }
 
-    // J12 rule: over 800 ms ping the lag warning shows, and lasting 5 s it leaves to the menu.
+    // Over 800 ms ping the lag warning shows, and lasting 5 s it leaves to the menu.
     [Theory]
     [InlineData(800, false)]
     [InlineData(801, true)]
@@ -199,7 +199,7 @@ public class GameTests : TestBase
         Assert.Equal(lag, Engine.Find("Play").activeSelf);
     }
 
-    // J12 + J15 rules: all guessers found, the turn ends; the drawer gains 10 - i - hints per guesser.
+    // All guessers found, the turn ends; the drawer gains 10 - i - hints per guesser.
     [Fact]
     public void DrawerScoresPerGuesserWithHints()
     {
@@ -214,7 +214,7 @@ public class GameTests : TestBase
         Assert.Equal("Isil : 17\nZeynep : 9\nAli : 8\n", Text(Game.EndTurnScore));
     }
 
-    // J12 rule: a drawer who leaves passes the turn to the next player, or ends the game when last.
+    // A drawer who leaves passes the turn to the next player, or ends the game when last.
     [Theory]
     [InlineData(0, "house")]
     [InlineData(1, "tree")]
@@ -236,7 +236,7 @@ public class GameTests : TestBase
         if (leaver == 0) Assert.Equal(others[1].ID, Game.currentPlayerID);
     }
 
-    // J12 + J17: when everyone has drawn the end panel shows the final ranking, highest first; OK leaves.
+    // When everyone has drawn the end panel shows the final ranking, highest first; OK leaves.
     // A hint counts only in its own turn.
     [Fact]
     public void GameEndShowsRanking()
@@ -260,7 +260,7 @@ public class GameTests : TestBase
         Assert.False(PhotonNetwork.inRoom);
     }
 
-    // J12 rule: endGame goes to the master, which alone ends the game for all; another client's
+    // endGame goes to the master, which alone ends the game for all; another client's
     // call ends nothing by itself.
     [Theory]
     [InlineData(true)]
@@ -275,7 +275,7 @@ public class GameTests : TestBase
         Assert.Equal(master, Game.endGameBool);
     }
 
-    // J13: strokes become lines, colour changes the pen, last error undoes, the bin clears own
+    // Strokes become lines, colour changes the pen, last error undoes, the bin clears own
     // lines (and last error then has nothing to undo).
     [Fact]
     public void DrawingStrokesColourUndoAndBin()
@@ -296,7 +296,7 @@ public class GameTests : TestBase
         Assert.Equal(new[] { "3 black 2" }, Lines());
     }
 
-    // J14: the drawer sees the word and its blanks; a hint reveals one letter.
+    // The drawer sees the word and its blanks; a hint reveals one letter.
     [Fact]
     public void DrawerSeesWordAndHintRevealsLetter()
     {
@@ -312,7 +312,7 @@ public class GameTests : TestBase
         Assert.Equal(1, Words.NumberOfHint);
     }
 
-    // J14 rule: 1 hint up to 4 letters, 2 for 5-6, 3 for 7 or more.
+    // 1 hint up to 4 letters, 2 for 5-6, 3 for 7 or more.
     [Theory]
     [InlineData(4, 1)]
     [InlineData(6, 2)]
@@ -332,9 +332,9 @@ public class GameTests : TestBase
         Assert.Equal(length - hints, Text(Words.PlayerHideWord).Count(c => c == '_'));
     }
 
-    // J15: a right guess (no case, Turkish letters) scores, shows the win panel, plays the sound,
+    // A right guess (no case, Turkish letters) scores, shows the win panel, plays the sound,
     // shortens the turn to 15 s and is sent masked; guessers see the mask and others' bubbles
-    // (and, J13, cannot draw).
+    // (and cannot draw).
     [Fact]
     public void RightGuessScoresAndIsMasked()
     {
@@ -354,7 +354,7 @@ public class GameTests : TestBase
         Assert.Equal(new[] { "Zeynep: agaclar", "Isil: * * * * " }, Bubbles());
     }
 
-    // J15 rule: a banned word is sent as "* * *", a wrong one as typed, an empty one not at all.
+    // A banned word is sent as "* * *", a wrong one as typed, an empty one not at all.
     [Theory]
     [InlineData("sex", "Isil: * * *")]
     [InlineData("kedi", "Isil: kedi")]
@@ -368,7 +368,7 @@ public class GameTests : TestBase
         Assert.Equal("0", PhotonNetwork.player.customProperties["Isil"]);
     }
 
-    // J16: one vote per player per turn with the caution sound; the button comes back next turn.
+    // One vote per player per turn with the caution sound; the button comes back next turn.
     [Fact]
     public void SkipVoteOncePerTurn()
     {
@@ -386,7 +386,7 @@ public class GameTests : TestBase
         Assert.True(Game.btnCaution.GetComponent<Button>().interactable);
     }
 
-    // J16 rule: the master skips the turn at 1 of 2, 2 of 3, 3 of 4 or 5, 4 of 6 votes.
+    // The master skips the turn at 1 of 2, 2 of 3, 3 of 4 or 5, 4 of 6 votes.
     [Theory]
     [InlineData(2, 1)]
     [InlineData(3, 2)]
@@ -409,7 +409,7 @@ public class GameTests : TestBase
         Assert.True(Game.EndTurnScore.activeSelf);
     }
 
-    // J18: Return opens the chat box, Return again posts the text to the log and closes it.
+    // Return opens the chat box, Return again posts the text to the log and closes it.
     [Fact]
     public void ReturnKeyChatBoxPostsToLog()
     {
@@ -425,7 +425,7 @@ public class GameTests : TestBase
         Assert.EndsWith("\nIsil: nice one\n", Log());
     }
 
-    // J19: a right guess, a skip vote and a leaver each play their clip.
+    // A right guess, a skip vote and a leaver each play their clip.
     [Fact]
     public void SoundsForWinVoteAndLeaver()
     {

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The login screen and the menu (jobs J1 to J10), from the example's scenes.
+/// The login screen and the menu, from the example's scenes.
 /// </summary>
 public class MenuTests : TestBase
 {
@@ -54,7 +54,6 @@ public class MenuTests : TestBase
         return Enumerable.Range(0, count).Select(i => Host.Text(b.GlobalNameList[i]) + " " + Host.Text(b.GlobalScoreList[i])).ToArray();
     }
 
-    // J1
     [Fact]
     public void LaunchSetsUpTheDeviceResetsTheSessionAndShowsTheLoginScreen()
     {
@@ -87,7 +86,7 @@ public class MenuTests : TestBase
         Assert.False(Login().bgLoading.activeSelf);
     }
 
-    // J1 rule: a stored language is kept, anything else becomes English; with none stored the system's is used.
+    // A stored language is kept, anything else becomes English; with none stored the system's is used.
     [Theory]
     [InlineData("Turkish", SystemLanguage.English, "Turkish")]
     [InlineData("English", SystemLanguage.Turkish, "English")]
@@ -114,7 +113,6 @@ public class MenuTests : TestBase
         Assert.Equal(turkish ? "Oyun Hazırlanıyor" : "Game is Loading", Host.Text(Login().bgLoadingText1));
     }
 
-    // J2
     [Fact]
     public void NicknameSignInMapsTurkishLettersStoresTheNameAndOpensTheMenu()
     {
@@ -125,7 +123,7 @@ public class MenuTests : TestBase
         Assert.Equal("Isil Gag Sen", PlayerPrefs.GetString("_playerName"));
     }
 
-    // J2 rule: a blank nickname does nothing.
+    // A blank nickname does nothing.
     [Fact]
     public void BlankNicknameDoesNothing()
     {
@@ -136,7 +134,6 @@ public class MenuTests : TestBase
         Assert.False(Login().bgLoading.activeSelf);
     }
 
-    // J3
     [Fact]
     public void FacebookSignInOpensTheMenuAndFillsTheName()
     {
@@ -149,7 +146,7 @@ public class MenuTests : TestBase
         Assert.Equal(Id, PlayerPrefs.GetString("playerID"));
     }
 
-    // J3 rule: already signed in goes straight to the menu; otherwise the login button shows.
+    // Already signed in goes straight to the menu; otherwise the login button shows.
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
@@ -164,7 +161,7 @@ public class MenuTests : TestBase
         else Assert.True(Login().btnFaceLogin.activeSelf);
     }
 
-    // J3 rule: a sign-in error, or a sign-in cancelled without one, brings the button back.
+    // A sign-in error, or a sign-in cancelled without one, brings the button back.
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
@@ -184,7 +181,7 @@ public class MenuTests : TestBase
         Assert.Equal("Login", Engine.CurrentScene);
     }
 
-    // J3 rule: with no connection the overlay hides and nothing starts.
+    // With no connection the overlay hides and nothing starts.
     [Fact]
     public void FacebookWithoutConnectionStartsNothing()
     {
@@ -200,7 +197,6 @@ public class MenuTests : TestBase
         Assert.Equal("Login", Engine.CurrentScene);
     }
 
-    // J4
     [Fact]
     public void FrameTimeLabelIsSmoothed()
     {
@@ -212,7 +208,6 @@ public class MenuTests : TestBase
         Assert.Equal("39.9 ms (25 fps)", GUI.LastLabel);
     }
 
-    // J5
     [Fact]
     public void MenuLanguageButtonSwitchesTextsSpritesAndSoundLabels()
     {
@@ -235,7 +230,6 @@ public class MenuTests : TestBase
         Assert.Same(language.soonEng, language.soon.sprite);
     }
 
-    // J6
     [Fact]
     public void FiveLivesOnTheFirstGameAndOneUsedPerGame()
     {
@@ -252,7 +246,7 @@ public class MenuTests : TestBase
         Assert.Matches(@"^\+ (30 : 00|29 : 5\d)$", Lives().TimeRemaining.text);
     }
 
-    // J6 rule: the countdown, a life back after 30 minutes, every life back after two days away,
+    // The countdown, a life back after 30 minutes, every life back after two days away,
     // and a start time later than now (the clock set back) taken as that time a day earlier.
     [Theory]
     [InlineData(-65, 3, @"^\+ 28 : 5\d$")]
@@ -272,7 +266,7 @@ public class MenuTests : TestBase
         Assert.Matches(countdown, Lives().TimeRemaining.text);
     }
 
-    // J6 rule: more than 5 lives (the full version) hides the credit bar.
+    // More than 5 lives (the full version) hides the credit bar.
     [Fact]
     public void MoreThanFiveLivesHidesTheCreditBar()
     {
@@ -284,7 +278,6 @@ public class MenuTests : TestBase
         Assert.Equal("", Lives().TimeRemaining.text);
     }
 
-    // J7
     [Fact]
     public void LeaderboardsListSummedScoresHighestFirstWithTheOwnRowHighlighted()
     {
@@ -313,7 +306,7 @@ public class MenuTests : TestBase
         }
     }
 
-    // J7 rule: a player outside the top 50 sees the "my rank" panel instead of a highlighted row.
+    // A player outside the top 50 sees the "my rank" panel instead of a highlighted row.
     [Fact]
     public void PlayerOutsideTheTopFiftySeesTheMyRankPanel()
     {
@@ -331,7 +324,7 @@ public class MenuTests : TestBase
         Assert.Equal("Isil", Host.Text(b.myRankText));
     }
 
-    // J7 rule: a failing leaderboard call only hides the loading animation.
+    // A failing leaderboard call only hides the loading animation.
     [Fact]
     public void FailingLeaderboardOnlyHidesTheLoadingAnimation()
     {
@@ -347,7 +340,6 @@ public class MenuTests : TestBase
         }
     }
 
-    // J8
     [Fact]
     public void SavedScoresAddUpAndAppearInTheLeaderboard()
     {
@@ -364,7 +356,7 @@ public class MenuTests : TestBase
         Assert.Equal(OwnRow, Colour(b.GlobalRankList[0]));
     }
 
-    // J8 rule: the game's end saves only a positive score of a player whose ID is longer than 10 characters.
+    // The game's end saves only a positive score of a player whose ID is longer than 10 characters.
     [Theory]
     [InlineData(Id, 12, true)]
     [InlineData(Id, 0, false)]
@@ -382,7 +374,6 @@ public class MenuTests : TestBase
         Assert.Equal(saved ? "12" : "", Host.Text(Backend().GlobalScoreList[0]));
     }
 
-    // J9
     [Fact]
     public void EveryFifthMenuVisitShowsTheVideoAd()
     {
@@ -399,7 +390,6 @@ public class MenuTests : TestBase
         Assert.All(Advertisement.Shown, p => Assert.Equal("video", p));
     }
 
-    // J10
     [Fact]
     public void PaidPurchaseGivesTheFullVersionAndItIsFoundAgain()
     {
@@ -417,7 +407,7 @@ public class MenuTests : TestBase
         Assert.False(CreditBarShown());
     }
 
-    // J10 rule: the store answers unpaid unless the test pays: nothing changes, now or on the next visit.
+    // The store answers unpaid unless the test pays: nothing changes, now or on the next visit.
     [Fact]
     public void UnpaidPurchaseChangesNothing()
     {
@@ -433,7 +423,7 @@ public class MenuTests : TestBase
         Assert.True(CreditBarShown());
     }
 
-    // J10 rule: restore is for Apple platforms only.
+    // Restore is for Apple platforms only.
     [Fact]
     public void RestoreSaysItIsNotSupportedHere()
     {
