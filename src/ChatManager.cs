@@ -208,8 +208,7 @@ public class ChatManager : Photon.MonoBehaviour
             Destroy(ChatBubbleList[0]);
             for (int i = 1; i < ChatBubbleList.Count; i++)
             {
-                GameObject newChat = ChatBubbleList[i];
-                ChatBubbleList[i - 1] = newChat;
+                ChatBubbleList[i - 1] = ChatBubbleList[i];
             }
             ChatBubbleList[2] = chatBubble;
             StopAllCoroutines();
