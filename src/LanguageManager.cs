@@ -24,7 +24,7 @@ public class LanguageManager : MonoBehaviour {
                 PlayerPrefs.SetString("Language", "Turkish");
                 setLanguageToTurkish();
             }
-            else if (Application.systemLanguage.ToString().Equals("Engish"))
+            else if (Application.systemLanguage.ToString().Equals("English"))
             {
                 PlayerPrefs.SetString("Language", "English");
                 setLanguageToEnglish();
